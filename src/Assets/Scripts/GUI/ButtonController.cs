@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ButtonController : MonoBehaviour
+{
+    private Button _button;
+
+    private void Start()
+    {
+        _button = GetComponent<Button>();
+        FindObjectOfType<BackgroundController>().OnRotation += ButtonController_OnRotation;
+    }
+
+    private void ButtonController_OnRotation(object sender, bool e)
+    {
+        _button.enabled = !e;
+    }
+}
