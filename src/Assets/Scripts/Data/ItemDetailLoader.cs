@@ -9,7 +9,7 @@ public class ItemDetailLoader : MonoBehaviour
     {
         string dir = System.Environment.CurrentDirectory;
         Debug.Log("My Current Path: " + dir);
-        string inside_path = @"\Assets\sample.json";
+        string inside_path = Path.DirectorySeparatorChar + Path.Combine("Assets", "sample.json");
 
         string path = dir + inside_path;
         Debug.Log("My File Path: " + path);
