@@ -75,7 +75,7 @@ public static class Commands
         catch (Exception e)
         {
             // As Unity does with an exception from a script's event handler: logged, and the game goes on.
-            Debug.LogError(e.GetType().Name + ": " + e.Message);
+            Debug.LogException(e);
         }
     }
 

@@ -65,7 +65,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+                Debug.LogException(e.InnerException);
             }
         }
     }
@@ -188,7 +188,7 @@ namespace UnityEngine
             catch (Exception e)
             {
                 done = true;
-                Debug.LogError(e.GetType().Name + ": " + e.Message);
+                Debug.LogException(e);
             }
             if (done) Engine.coroutines.Remove(this);
         }

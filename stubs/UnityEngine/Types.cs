@@ -108,6 +108,7 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
+        public static void LogException(Exception exception) => LogError(exception.GetType().Name + ": " + exception.Message);
     }
 
     /// <summary>Reads Assets/Resources under the current directory, the Unity project folder.</summary>
