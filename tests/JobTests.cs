@@ -157,6 +157,10 @@ public class JobTests
         Assert.Contains("Error: Could not get information for money", output);
         Assert.Contains("Error: Could not get information for phone", output);
         Assert.DoesNotContain("Could not get information for pills", output);
+        output += Run("hover money", "click 0", "click 1", "press Exit House", "wait 0.1", "press Submit");
+        Assert.DoesNotContain("Exception", output);
+        Assert.Equal("money", Text("Mouse Over Text"));
+        Assert.Equal("Crime Report: 0 \n Story Headline: 0 \n Total: 0", Text("Score Text"));
     }
 
     [Fact]
@@ -287,6 +291,23 @@ public class JobTests
         Assert.Equal("Crime Report: 9 \n Story Headline: 10 \n Total: 19", Text("Score Text"));
         Assert.True(Shown("Score Panel") && Shown("Newspaper"));
         Assert.Equal("# secrets about lethal cash secretly", Text("Headline"));
+    }
+
+    [Fact]
+    public void Job16_SwitchingFormatsKeepsEachWordListAndScoresOnlyTheFormatsWords()
+    {
+        Game();
+        Note("money");
+        Run("press Exit House", "wait 0.1", "pick Format 1", "pick Format 3", "pick Format 2");
+        Assert.Equal(Options("Suspect"), Options("Word 1"));
+        Run("pick Format 1");
+        Assert.Equal("secrets,habbits,mysteries,things,hobbies,activities," + Options("Suspect"), Options("Word 1"));
+        Pick("Word 1", "cash");
+        Run("pick Format 0");
+        Pick("Word 5", "cash");
+        Run("pick Format 2", "press Submit");
+        Assert.Equal("Crime Report: 0 \n Story Headline: 0 \n Total: 0", Text("Score Text"));
+        Assert.Equal("Melvin isn't Melvin, it is Melvin and here's why!", Text("Headline"));
     }
 
     [Fact]

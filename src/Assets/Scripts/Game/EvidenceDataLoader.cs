@@ -12,10 +12,10 @@ public class EvidenceData
     public string on_pickup_texts;
     public string on_putodwn_texts;
 
-    public string[] verbs;
-    public string[] nouns;
-    public string[] adjectives;
-    public string[] adverbs;
+    public string[] verbs = new string[0];
+    public string[] nouns = new string[0];
+    public string[] adjectives = new string[0];
+    public string[] adverbs = new string[0];
 }
 
 [System.Serializable]

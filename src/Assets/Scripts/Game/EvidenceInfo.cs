@@ -27,6 +27,7 @@ public class EvidenceInfo : MonoBehaviour
         if (!FindObjectOfType<EvidenceDataLoader>().GetEntry(string_json_key, out _evidenceData))
         {
             Debug.LogError("Could not get information for " + string_json_key);
+            _evidenceData = new EvidenceData { name = string_json_key };
         }
 
         InspectAudio = gameObject.AddComponent<AudioSource>();

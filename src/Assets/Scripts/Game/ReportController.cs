@@ -191,12 +191,12 @@ public class ReportController : MonoBehaviour
             }
             else if (word_choices[i].Equals("topic"))
             {
-                sensational_dropdowns[i + 1].options = topic_options;
+                sensational_dropdowns[i + 1].options = new List<Dropdown.OptionData>(topic_options);
                 sensational_dropdowns[i + 1].AddOptions(noun_options);
             }
             else if (word_choices[i].Equals("noun/verb"))
             {
-                sensational_dropdowns[i + 1].options = noun_options;
+                sensational_dropdowns[i + 1].options = new List<Dropdown.OptionData>(noun_options);
                 sensational_dropdowns[i + 1].AddOptions(verb_options);
             }
             else
@@ -205,6 +205,7 @@ public class ReportController : MonoBehaviour
             }
 
             sensational_dropdowns[i + 1].interactable = true;
+            sensational_dropdowns[i + 1].value = 0;
 
         }
 
@@ -246,11 +247,11 @@ public class ReportController : MonoBehaviour
         scores[1] = 0;
         foreach (Dropdown dropdown in sensational_dropdowns)
         {
-            if (dropdown == sensational_dropdowns[0]) //no need to add the format score
+            if (dropdown == sensational_dropdowns[0] || !dropdown.interactable) //no need to add the format score or unused words
             {
                 continue;
             }
-            string key_word = dropdown.options[dropdown.value].text;
+            string key_word = dropdown.options.Count > 0 ? dropdown.options[dropdown.value].text : string.Empty;
 
             if (wordsToScore.ContainsKey(key_word))
             {
@@ -279,7 +280,7 @@ public class ReportController : MonoBehaviour
             Debug.LogWarning(word_choices[i - 1]);
 
             KeyValuePair<string, string> keyValue =
-                new KeyValuePair<string, string>(word_choices[i - 1], sensational_dropdowns[i].options[sensational_dropdowns[i].value].text);
+                new KeyValuePair<string, string>(word_choices[i - 1], sensational_dropdowns[i].options.Count > 0 ? sensational_dropdowns[i].options[sensational_dropdowns[i].value].text : string.Empty);
 
             human_readable_headline =
                 new Regex(Regex.Escape("{" + keyValue.Key + "}"), RegexOptions.IgnoreCase).Replace(human_readable_headline, keyValue.Value);
