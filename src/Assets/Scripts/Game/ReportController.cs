@@ -99,51 +99,51 @@ public class ReportController : MonoBehaviour
             scores[0] = evidence.GetCrimeScore(); // criminal score
             scores[1] = evidence.GetSensationalScore(); // sensational score
 
-            string[] found_nouns = evidence.GetNouns();
+            string[] found_words = evidence.GetNouns();
 
-            for (int i = 0; i < found_nouns.Length; i++)
+            for (int i = 0; i < found_words.Length; i++)
             {
-                if (!wordsToScore.ContainsKey(found_nouns[i]))
+                if (!wordsToScore.ContainsKey(found_words[i]))
                 {
-                    wordsToScore.Add(found_nouns[i], scores);
-                    nouns.Add(found_nouns[i]);
-                    noun_options.Add(new Dropdown.OptionData(found_nouns[i]));
+                    wordsToScore.Add(found_words[i], scores);
+                    nouns.Add(found_words[i]);
+                    noun_options.Add(new Dropdown.OptionData(found_words[i]));
                 }
             }
 
-            found_nouns = evidence.GetVerbs();
+            found_words = evidence.GetVerbs();
 
-            for (int i = 0; i < found_nouns.Length; i++)
+            for (int i = 0; i < found_words.Length; i++)
             {
-                if (!wordsToScore.ContainsKey(found_nouns[i]))
+                if (!wordsToScore.ContainsKey(found_words[i]))
                 {
-                    wordsToScore.Add(found_nouns[i], scores);
-                    verbs.Add(found_nouns[i]);
-                    verb_options.Add(new Dropdown.OptionData(found_nouns[i]));
+                    wordsToScore.Add(found_words[i], scores);
+                    verbs.Add(found_words[i]);
+                    verb_options.Add(new Dropdown.OptionData(found_words[i]));
                 }
             }
 
-            found_nouns = evidence.GetAdverbs();
+            found_words = evidence.GetAdverbs();
 
-            for (int i = 0; i < found_nouns.Length; i++)
+            for (int i = 0; i < found_words.Length; i++)
             {
-                if (!wordsToScore.ContainsKey(found_nouns[i]))
+                if (!wordsToScore.ContainsKey(found_words[i]))
                 {
-                    wordsToScore.Add(found_nouns[i], scores);
-                    adverbs.Add(found_nouns[i]);
-                    adverb_options.Add(new Dropdown.OptionData(found_nouns[i]));
+                    wordsToScore.Add(found_words[i], scores);
+                    adverbs.Add(found_words[i]);
+                    adverb_options.Add(new Dropdown.OptionData(found_words[i]));
                 }
             }
 
-            found_nouns = evidence.GetAdjectives();
+            found_words = evidence.GetAdjectives();
 
-            for (int i = 0; i < found_nouns.Length; i++)
+            for (int i = 0; i < found_words.Length; i++)
             {
-                if (!wordsToScore.ContainsKey(found_nouns[i]))
+                if (!wordsToScore.ContainsKey(found_words[i]))
                 {
-                    wordsToScore.Add(found_nouns[i], scores);
-                    adjectives.Add(found_nouns[i]);
-                    adjective_options.Add(new Dropdown.OptionData(found_nouns[i]));
+                    wordsToScore.Add(found_words[i], scores);
+                    adjectives.Add(found_words[i]);
+                    adjective_options.Add(new Dropdown.OptionData(found_words[i]));
                 }
             }
         }
@@ -163,7 +163,7 @@ public class ReportController : MonoBehaviour
         string format = sensational_dropdowns[0].options[sensational_dropdowns[0].value].text;
         string pattern = "\\{(.*?)\\}";
 
-        string[] word_choices = Regex.Matches(format, pattern).Cast<Match>().Select(m => m.Groups[1].Value).ToList().ToArray();
+        string[] word_choices = Regex.Matches(format, pattern).Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
 
         active_number_of_dropdowns_newspaper = word_choices.Length + 1; // add the first one
 
@@ -294,8 +294,7 @@ public class ReportController : MonoBehaviour
 
     private void OpenNewsPaper(string headline)
     {
-        GameObject NewsPaper = npc.transform.gameObject;
-        NewsPaper.SetActive(true);
+        npc.gameObject.SetActive(true);
 
         npc.headline.text = headline;
 
