@@ -104,17 +104,17 @@ public class GuiController : MonoBehaviour
         VoiceLineText.text = string.Empty;
     }
 
-    internal void ToggleNotepad(IEnumerable<string> enumerable)
+    internal void ToggleNotepad(IEnumerable<string> notes)
     {
         Notepad.SetActive(!Notepad.activeSelf);
         NoteControl.ForEach(item => {
             item.SetText(string.Empty);        
         });
 
-        var t = enumerable.ToArray();
-        for(int i = 0; i < t.Length; i++)
+        var texts = notes.ToArray();
+        for(int i = 0; i < texts.Length; i++)
         {
-            NoteControl[i].SetText(t[i]);
+            NoteControl[i].SetText(texts[i]);
         }
     }
 

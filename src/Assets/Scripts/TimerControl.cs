@@ -16,7 +16,7 @@ public class TimerControl : MonoBehaviour
     {
         var seconds = _gameController.GetGameTimer();
         float timeMinutes = seconds / 60;
-        var minutes = (timeMinutes - Mathf.Floor(timeMinutes)) * 60;
-        _clockText.text = string.Format("{0:00} : {1:00}", Mathf.Floor(timeMinutes), minutes);       
+        var remainingSeconds = (timeMinutes - Mathf.Floor(timeMinutes)) * 60;
+        _clockText.text = string.Format("{0:00} : {1:00}", Mathf.Floor(timeMinutes), remainingSeconds);       
     }
 }
