@@ -43,13 +43,13 @@ public class MenuController : MonoBehaviour
     }
     public void ReturnToMain()
     {
-        _fadeController.OnFadeComplete += _fadecontrol_OnFadeComplete_ReturnToMain;
+        _fadeController.OnFadeComplete += _fadeController_OnFadeComplete_ReturnToMain;
         _fadeController.FadeOut(3.5f);
     }
 
-    private void _fadecontrol_OnFadeComplete_ReturnToMain(object sender, int e)
+    private void _fadeController_OnFadeComplete_ReturnToMain(object sender, int e)
     {
-        _fadeController.OnFadeComplete -= _fadecontrol_OnFadeComplete_ReturnToMain;
+        _fadeController.OnFadeComplete -= _fadeController_OnFadeComplete_ReturnToMain;
         SceneManager.LoadScene(0);
     }
     public void ReturnToMainView()

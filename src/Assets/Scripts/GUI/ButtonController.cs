@@ -8,10 +8,10 @@ public class ButtonController : MonoBehaviour
     private void Start()
     {
         _button = GetComponent<Button>();
-        FindObjectOfType<BackgroundController>().OnRotation += ButtonController_OnRotation;
+        FindObjectOfType<BackgroundController>().OnRotation += BackgroundController_OnRotation;
     }
 
-    private void ButtonController_OnRotation(object sender, bool e)
+    private void BackgroundController_OnRotation(object sender, bool e)
     {
         _button.enabled = !e;
     }

@@ -30,7 +30,7 @@ public class GameStateController : MonoBehaviour
     public void Start()
     {
         Evidence = new List<EvidenceInfo>(FindObjectsOfType<EvidenceInfo>());
-        GetComponent<GARTADOR.Assets.Scripts.PlayerControls.PlayerManager>().OnTouchedItem += PlayerController_OnTouchedItem;
+        GetComponent<GARTADOR.Assets.Scripts.PlayerControls.PlayerManager>().OnTouchedItem += PlayerManager_OnTouchedItem;
         file_reports = false;
 
         _AC_ = FindObjectOfType<AudioController>();
@@ -41,7 +41,7 @@ public class GameStateController : MonoBehaviour
         return game_paused;
     }
 
-    private void PlayerController_OnTouchedItem(object sender, EvidenceInfo e)
+    private void PlayerManager_OnTouchedItem(object sender, EvidenceInfo e)
     {
 
         if (!e.has_been_inspected)
