@@ -5,7 +5,6 @@ using System.Reflection;
 using GARTADOR.Assets.Scripts.PlayerControls;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Scenes
@@ -22,7 +21,6 @@ public static class Scenes
         var credits = Make("Credits View");
         var tutorial = Make("Tutorial View");
         var menu = Common(main, credits, tutorial);
-        Make("Event System").AddComponent<EventSystem>();
         Press("New Game", main, menu.StartNewGame);
         Press("Credits", main, menu.ShowCredits);
         Press("Tutorial", main, menu.ShowTutorial);

@@ -67,8 +67,6 @@ namespace UnityEngine.EventSystems
 {
     using UnityEngine.Events;
 
-    public class EventSystem : Behaviour { }
-
     public class BaseEventData { }
 
     public enum EventTriggerType { PointerEnter }

@@ -16,8 +16,6 @@ public class MenuButtons : MonoBehaviour
         audioSource.clip = clip;
         audioSource.volume = 0.2f;
 
-        var evntSys = FindObjectOfType<EventSystem>();
-
         EventTrigger.Entry entry = new EventTrigger.Entry();
         entry.eventID = EventTriggerType.PointerEnter;
         entry.callback.AddListener(PlayAudio);
