@@ -83,7 +83,7 @@ public class GameStateController : MonoBehaviour
         else
         {
             //empty state, yo.
-            guiController.ToggleNotepad(Enumerable.Range(0, 4).Select(enume => string.Empty));
+            guiController.ToggleNotepad(Enumerable.Range(0, MaxNumberOfEvidence).Select(slot => string.Empty));
         }
     }
 

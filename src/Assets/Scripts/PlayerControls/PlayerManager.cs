@@ -10,7 +10,7 @@ namespace GARTADOR.Assets.Scripts.PlayerControls
         public KeyCode pause_key = KeyCode.P;
 
         public int layerMask;
-        private int mask = ((1 << 6));
+        private int mask = 1 << 6;
 
         Ray ray;
 
